@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the two tree sprites in the scene.
+/// </summary>
+public class ErnsNest : MonoBehaviour
+{
+    public Sprite treeBase;
+    public Sprite treeMain;
+}
