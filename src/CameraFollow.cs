@@ -251,7 +251,7 @@ public class CameraFollow : MonoBehaviour
         string sceneName = UnityEngine.SceneManagement.SceneManager.GetActiveScene().name;
 
         // These scenes follow the single point even in co-op.
-        if (GameManager.singleplayer || sceneName == "Bob's Home" || sceneName == "Ern's Home" || sceneName == "Bob's Home")
+        if (GameManager.singleplayer || sceneName == "Bob's Home" || sceneName == "Ern's Home" || sceneName == "Rick's Home")
         {
             desiredPosition = pos + offset;
         }

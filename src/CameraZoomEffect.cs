@@ -70,7 +70,7 @@ public class CameraZoomEffect : MonoBehaviour
         }
     }
 
-    public void StartZoom (float time, float zoomspeed, string sound, bool stayZoomedIn)
+    public void StartZoom (float time, float zoomspeed, string sound, bool stayZoomedIn = false)
     {
         back = false;
 
