@@ -74,6 +74,8 @@ namespace UnityEngine
         {
             var c = new T { gameObject = this };
             components.Add(c);
+            if (c is MonoBehaviour script)
+                Serialize(script);
             if (c is MonoBehaviour m && activeInHierarchy)
             {
                 m.awoken = true;
@@ -81,6 +83,23 @@ namespace UnityEngine
                 m.Message("OnEnable");
             }
             return c;
+        }
+
+        // As Unity's serializer does: a script's public strings start empty, its arrays and lists
+        // start with no elements, never null.
+        static void Serialize(MonoBehaviour script)
+        {
+            foreach (FieldInfo f in script.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                if (f.GetValue(script) != null)
+                    continue;
+                if (f.FieldType == typeof(string))
+                    f.SetValue(script, "");
+                else if (f.FieldType.IsArray)
+                    f.SetValue(script, Array.CreateInstance(f.FieldType.GetElementType(), 0));
+                else if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(List<>))
+                    f.SetValue(script, Activator.CreateInstance(f.FieldType));
+            }
         }
 
         public T GetComponent<T>()
