@@ -1,3 +1,4 @@
+using System.IO;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -80,5 +81,19 @@ public class GameClassTests
 		Assert.True(sprite.material == GameManager.GetInstance().flashMaterial);
 		Frames.Run(0.25f);
 		Assert.True(sprite.material == own);
+	}
+
+	[Fact]
+	public void AnUnknownSoundNameWarnsAndPlaysNothing()
+	{
+		New();
+		AudioSource ring = Sound("Ring");
+		TextWriter console = System.Console.Out;
+		StringWriter log = new StringWriter();
+		System.Console.SetOut(log);
+		Object.FindObjectOfType<AudioManager>().Play("Rign");
+		System.Console.SetOut(console);
+		Assert.Contains("Rign", log.ToString());
+		Assert.False(ring.isPlaying);
 	}
 }
