@@ -69,7 +69,8 @@ namespace UnityEngine
                     invokes.Remove(call);
                     if (MonoBehaviour.Method(call.owner.GetType(), call.method) == null)
                         Debug.LogWarning("Trying to Invoke method: " + call.owner.GetType().Name + "." + call.method + " couldn't be called.");
-                    call.owner.Message(call.method);
+                    else
+                        call.owner.Message(call.method);
                 }
             }
             foreach (Coroutine c in coroutines.ToArray())

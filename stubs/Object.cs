@@ -46,8 +46,6 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static GameObject Instantiate(GameObject original) => Clone(original, null, null, null);
-
         public static GameObject Instantiate(GameObject original, Transform parent) => Clone(original, parent, null, null);
 
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) => Clone(original, null, position, rotation);
@@ -100,10 +98,8 @@ namespace UnityEngine
         // dictionaries are copied so the clone does not share them with the original.
         static void Remap(Component c, Dictionary<Object, Object> map)
         {
-            for (Type t = c.GetType(); t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
+            for (Type t = c.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
             {
-                if (t == typeof(MonoBehaviour))
-                    break;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     object value = f.GetValue(c);

@@ -55,8 +55,6 @@ namespace UnityEngine
 
         public Collider2D collider { get; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
-        public Rigidbody2D rigidbody => collider.attachedRigidbody;
     }
 
     public struct RaycastHit2D
