@@ -118,7 +118,8 @@ public class GameManager : MonoBehaviour
     /// </summary>
     public static void FlashWhite(SpriteRenderer renderer, float time)
     {
-        GetInstance().StartCoroutine(GetInstance().Flash(renderer, time));
+        GameManager instance = GetInstance();
+        instance.StartCoroutine(instance.Flash(renderer, time));
     }
 
     IEnumerator Flash(SpriteRenderer renderer, float time)

@@ -29,7 +29,8 @@ namespace UnityEngine
         internal static int frame;
         static float fixedTime;
 
-        internal static GameObject[] Live() => objects.FindAll(go => go.activeInHierarchy).ToArray();
+        // A snapshot: the scripts may create or destroy objects while the caller walks it.
+        internal static List<GameObject> Live() => objects.FindAll(go => go.activeInHierarchy);
 
         // A prefab: an object outside the scene that the scripts clone with Instantiate.
         public static GameObject Prefab(string name) => new GameObject(name) { asset = true };
