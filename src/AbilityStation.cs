@@ -77,5 +77,8 @@ public class AbilityStation : MonoBehaviour
         }    
 
         yield return new WaitForSeconds(3);    
+
+        GameObject.FindObjectOfType<GameManager>().talkFrozen = false;
+        GameObject.FindObjectOfType<Music>().FadeBackInOldSong();
     }   
 }

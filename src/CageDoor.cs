@@ -22,6 +22,11 @@ public class CageDoor : MonoBehaviour
             Unlock();
         }
     }
+    public void Interact()
+    {
+        Open();
+    }
+
     public void Open()
     {
         // Requires a SwitchLevel component on this same object.

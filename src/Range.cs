@@ -153,11 +153,12 @@ public class Range : MonoBehaviour
         {
             foreach (GameObject g in gosInRange)
             {
-                // The first non-bot in range opens the prompt; if none is found the prompt is
-                // closed.
-                if (g.GetComponent<PlayerMovement>().isBot == false && promptActive == false)
+                // A non-bot in range keeps the prompt, opening it if it is closed; if none is found
+                // the prompt is closed.
+                if (g.GetComponent<PlayerMovement>().isBot == false)
                 {
-                    Prompt();
+                    if (promptActive == false)
+                        Prompt();
                     return;
                 }
             }

@@ -59,6 +59,8 @@ public class InteractionTests
 		Touch(rick, item);
 		GameObject shown = GameObject.Find("Pad(Clone)");
 		Assert.Equal(new Vector2(4, 3), (Vector2)shown.transform.position);
+		Touch(bot, item, "OnTriggerExit2D");
+		Assert.Null(shown.Anim().state);
 		Touch(rick, item, "OnTriggerExit2D");
 		Assert.Equal("disappear", shown.Anim().state);
 		Frames.Run(1.1f);
@@ -221,6 +223,7 @@ public class InteractionTests
 			door.unlocked = unlocked;
 			door.startUnlocked = true;
 			g.AddComponent<SwitchLevel>().level = "Chapter 2";
+			g.AddComponent<Range>().component = "CageDoor";
 		}).GetComponent<CageDoor>();
 		CageDoor industrial = Obj("Industrial", g =>
 		{
@@ -240,7 +243,9 @@ public class InteractionTests
 		Assert.False(cage.GetComponent<BoxCollider2D>().enabled);
 		Assert.Equal(Color.red, industrial.transform.Find("Red").GetComponent<SpriteRenderer>().color);
 
-		cage.Open();
+		cage.Unlock();
+		Touch(Character("Rick"), cage.gameObject);
+		Interact();
 		Frames.Run(0.6f);
 		Assert.Equal("Chapter 2", SceneManager.GetActiveScene().name);
 		Assert.True(cage == null);

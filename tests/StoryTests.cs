@@ -14,6 +14,8 @@ public class StoryTests
 	{
 		New();
 		Sound("Glass Shatter");
+		AudioSource theme = Sound("Theme", "Music");
+		Object.FindObjectOfType<Music>().Play("Theme");
 		CameraRig();
 		GameObject rick = Character("Rick");
 		Sprite broken = new Sprite();
@@ -39,6 +41,9 @@ public class StoryTests
 		Assert.True(rick.Player().wallJumpUnlocked);
 		Assert.Equal(RigidbodyType2D.Dynamic, rick.GetComponent<Rigidbody2D>().bodyType);
 		Assert.True(GameObject.Find("AbilityScreen(Clone)").transform.parent == GameObject.Find("Canvas").transform);
+		Frames.Run(3.2f);
+		Assert.False(GameManager.GetInstance().talkFrozen);
+		Assert.True(theme.volume > 0);
 
 		GameObject reloaded = Obj("Station", build);
 		Frames.Step();
