@@ -1,6 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
+using UnityEngine.InputSystem;
 using UnityEngine.SceneManagement;
 
 /// <summary>
@@ -35,6 +36,15 @@ public class GameManager : MonoBehaviour
     void Awake()
     {
         currentSceneName = SceneManager.GetActiveScene().name;
+    }
+
+    /// <summary>
+    /// The saved quests show in the new scene, and a connected gamepad means controller prompts.
+    /// </summary>
+    void Start()
+    {
+        controller = Gamepad.current != null;
+        UpdateQuestTexts();
     }
 
     public static void AddEvent(string e)

@@ -4,7 +4,7 @@ using TMPro;
 
 /// <summary>
 /// Shows a conversation's sentences one after another in its text, above the speaker, three seconds
-/// each, then clears the text. A new conversation replaces the one showing.
+/// each, then clears the text and releases talk. A new conversation replaces the one showing.
 /// </summary>
 public class GlobalDialogueManager : MonoBehaviour
 {
@@ -29,5 +29,6 @@ public class GlobalDialogueManager : MonoBehaviour
             yield return new WaitForSeconds(3);
         }
         text.text = "";
+        GameManager.GetInstance().talkFrozen = false;
     }
 }

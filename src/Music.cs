@@ -8,8 +8,23 @@ public class Music : MonoBehaviour
 {
     public float slowFade = 1;
 
+    static Music kept;
     AudioSource current;
     bool fadedOut;
+
+    /// <summary>
+    /// The first Music outlives scene loads; one that a later scene brings gives way to it.
+    /// </summary>
+    void Awake()
+    {
+        if (kept != null)
+        {
+            Destroy(gameObject);
+            return;
+        }
+        kept = this;
+        DontDestroyOnLoad(gameObject);
+    }
 
     void Update()
     {
@@ -37,13 +52,18 @@ public class Music : MonoBehaviour
     }
 
     /// <summary>
-    /// Keeps the track going when it is already playing, as between scenes that share it.
+    /// Keeps the track going when it is already playing, as between scenes that share it, and
+    /// brings it back if it was faded out, as after a death restarts the scene.
     /// </summary>
     public void PlayIfNotPlaying(string name)
     {
         if (current == null || current.gameObject.name != name || !current.isPlaying)
         {
             Play(name);
+        }
+        else
+        {
+            fadedOut = false;
         }
     }
 

@@ -89,12 +89,12 @@ namespace UnityEngine.SceneManagement
 
         public static Scene GetActiveScene() => new Scene { name = active };
 
-        // Scenes are not written: the objects of the old scene go at the end of the frame and the
-        // new one starts empty.
+        // Scenes are not written: the objects of the old scene, except those kept with
+        // DontDestroyOnLoad, go at the end of the frame and the new one starts empty.
         public static void LoadScene(string sceneName)
         {
             foreach (GameObject go in Frames.objects.ToArray())
-                if (!go.asset && go.transform.parent is null)
+                if (!go.asset && !go.kept && go.transform.parent is null)
                     Object.Destroy(go);
             active = sceneName;
         }

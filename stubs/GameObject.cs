@@ -13,6 +13,7 @@ namespace UnityEngine
         public int layer;
         internal bool active = true;
         internal bool asset;
+        internal bool kept;
         internal readonly List<Component> components = new List<Component>();
 
         public Transform transform { get; }

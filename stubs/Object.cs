@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.Object (the Unity engine is not here): names, Destroy at the end of the
-// frame or after a delay, Instantiate cloning a whole hierarchy, FindObjectOfType, and Unity's rule
-// that a destroyed object compares equal to null.
+// frame or after a delay, DontDestroyOnLoad, Instantiate cloning a whole hierarchy,
+// FindObjectOfType, and Unity's rule that a destroyed object compares equal to null.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -28,6 +28,9 @@ namespace UnityEngine
             if (Alive(obj))
                 Frames.ScheduleDestroy(obj, Time.time + t);
         }
+
+        // The object (a root) outlives SceneManager.LoadScene.
+        public static void DontDestroyOnLoad(Object target) => (target as GameObject ?? ((Component)target).gameObject).kept = true;
 
         public static T FindObjectOfType<T>() where T : Object
         {

@@ -138,6 +138,8 @@ public class CameraSceneTests
 		Frames.Run(1f);
 		Assert.True(theme.isPlaying);
 		Near(0.1f, theme.volume, 0.01f);
+		Frames.Run(2.1f);
+		Assert.False(GameManager.GetInstance().talkFrozen);
 	}
 
 	[Fact]
@@ -185,6 +187,19 @@ public class CameraSceneTests
 		Assert.True(cam.target == rick.transform);
 		bob.Player().FollowMe(true);
 		Assert.True(cam.target == rick.transform);
+
+		AudioSource playing = GameObject.Find(theme).GetComponent<AudioSource>();
+		Sound("Docks", "Music");
+		SceneManager.LoadScene("Lab");
+		Obj("Music", g => g.AddComponent<Music>());
+		Options(o => o.defaultMusic = "Industrial Theme");
+		Frames.Step();
+		Assert.True(playing.isPlaying && playing.volume > 0.05f);
+		SceneManager.LoadScene("Docks");
+		Options(o => o.defaultMusic = "Docks");
+		Frames.Step();
+		Assert.False(playing.isPlaying);
+		Assert.True(GameObject.Find("Docks").GetComponent<AudioSource>().isPlaying);
 	}
 
 	[Fact]
@@ -447,6 +462,8 @@ public class CameraSceneTests
 	public void AreaTitleShowsOnceFoodCountsAndQuestsListTheOpenQuests()
 	{
 		New();
+		GameManager.quests.Add("Find Bob");
+		TextMeshProUGUI quests = Obj("Quests", g => { g.AddComponent<TextMeshProUGUI>(); g.AddComponent<QuestUpdater>(); }).GetComponent<TextMeshProUGUI>();
 		GameObject title = Obj("Title", g => { g.AddComponent<TextMeshProUGUI>(); g.AddComponent<Animator>(); g.AddComponent<AreaTitleText>(); });
 		GameObject area = Obj("AreaTrigger", g => g.AddComponent<AreaTextTrigger>().area = "The Lab");
 		area.GetComponent<AreaTextTrigger>().Show();
@@ -463,8 +480,7 @@ public class CameraSceneTests
 		Assert.True(counter.activeSelf);
 		Assert.Equal("2/3", counter.GetComponent<TextMeshProUGUI>().text);
 
-		TextMeshProUGUI quests = Obj("Quests", g => { g.AddComponent<TextMeshProUGUI>(); g.AddComponent<QuestUpdater>(); }).GetComponent<TextMeshProUGUI>();
-		GameManager.StartedQuest("Find Bob");
+		Assert.Equal("Find Bob", quests.text);
 		GameManager.StartedQuest("Fix the lift");
 		Assert.Equal("Find Bob\nFix the lift", quests.text);
 		GameManager.CompletedQuest("Find Bob");

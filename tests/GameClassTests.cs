@@ -55,6 +55,9 @@ public class GameClassTests
 		Frames.Step();
 		Assert.Equal("Lab", SceneManager.GetActiveScene().name);
 		Assert.True(rick == null);
+		Obj("Options", g => g.AddComponent<LevelOptions>().defaultMusic = "Theme");
+		Frames.Run(0.1f);
+		Assert.True(theme.isPlaying && theme.volume > 0);
 	}
 
 	[Fact]

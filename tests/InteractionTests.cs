@@ -49,11 +49,11 @@ public class InteractionTests
 	public void RangePromptsNonBotsAboveItAndClosesWhenTheyLeave()
 	{
 		New();
-		GameManager.controller = true;
+		Gamepad.current = new Gamepad();
 		GameObject item = Interactable<BarItem>("Item", null, 4, g => g.GetComponent<Range>().promptHeight = 3);
 		item.GetComponent<Range>().controllerPrompt = Prompt("Pad");
 		GameObject bot = Character("Bot", bot: true), rick = Character("Rick");
-
+		Frames.Step();
 		Touch(bot, item);
 		Assert.Null(GameObject.Find("Pad(Clone)"));
 		Touch(rick, item);
@@ -463,7 +463,6 @@ public class InteractionTests
 	public void BoxShattersIsSavedAndStaysBrokenOnReload()
 	{
 		New();
-		GameManager.controller = true;
 		Gamepad.current = new Gamepad();
 		Character("Rick");
 		System.Action<GameObject> build = g =>
@@ -479,6 +478,7 @@ public class InteractionTests
 			box.pieces = new[] { piece };
 		};
 		GameObject crate = Obj("Box", build);
+		Frames.Step();
 		Crush(crate);
 		GameObject shard = crate.GetComponent<Box>().pieces[0];
 		Assert.True(shard.activeSelf);
