@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 /// <summary>
 /// A character's state that the other scripts read and set, and the join between the player's input
 /// and the scripts that move the character, ride the elevator, control Mike, press buttons and
-/// interact.
+/// interact, and between its touch and what it collects, triggers and swims in.
 /// </summary>
 public class PlayerMovement : MonoBehaviour
 {
@@ -34,16 +34,22 @@ public class PlayerMovement : MonoBehaviour
     public Elevator elevator;
 
     Range range;
+    // Where the character started the scene, for dyingRespawnsAllCharacters.
+    Vector3 start;
+    // The solid collider it touches last, that a wall jump pushes off.
+    Collider2D touching;
 
     void Awake()
     {
         currentTransform = transform;
         hearts = GameManager.heartsUnlocked;
+        start = transform.position;
     }
 
     void Update()
     {
-        if (isBot)
+        // A character carried by Ern takes no input, as a bot takes none.
+        if (isBot || grabbed)
         {
             return;
         }
@@ -76,6 +82,34 @@ public class PlayerMovement : MonoBehaviour
         {
             range.Interact(gameObject);
         }
+
+        Rigidbody2D rb = GetComponent<Rigidbody2D>();
+        // A wall touched at the side: its height spans the character's centre.
+        if (Input.GetButtonDown("Jump") && wallJumpUnlocked && touching != null && touching.bounds.min.y < transform.position.y && transform.position.y < touching.bounds.max.y)
+        {
+            float away = transform.position.x < touching.bounds.center.x ? -1 : 1;
+            rb.velocity = new Vector2(12 * away, 20);
+            if (away > 0 != GetComponent<CharacterController2D>().FacingRight)
+            {
+                Flip();
+            }
+            wallJumped = true;
+        }
+
+        // Ern flies while Jump is held, rising at the walking speed.
+        if (name == "Ern")
+        {
+            isFlying = Input.GetButton("Jump");
+            if (isFlying)
+            {
+                rb.velocity = new Vector2(rb.velocity.x, 12);
+            }
+        }
+
+        if (Input.GetButtonDown("Follow"))
+        {
+            FollowMe(true);
+        }
     }
 
     private void OnTriggerEnter2D(Collider2D collision)
@@ -85,6 +119,25 @@ public class PlayerMovement : MonoBehaviour
             range = collision.GetComponent<Range>();
             range.EnteredRange(gameObject);
         }
+        if (collision.GetComponent<AbilityStation>() != null)
+            collision.GetComponent<AbilityStation>().Activate();
+        if (collision.GetComponent<FlyingRing>() != null)
+            collision.GetComponent<FlyingRing>().Dissapear();
+        if (collision.GetComponent<SecretFruit>() != null)
+        {
+            GameManager.fruits.Add(collision.GetComponent<SecretFruit>().id);
+            Destroy(collision.gameObject);
+        }
+        if (collision.GetComponent<AreaTextTrigger>() != null)
+            collision.GetComponent<AreaTextTrigger>().Show();
+        if (collision.GetComponent<SecretTrigger>() != null)
+            collision.GetComponent<SecretTrigger>().Reveal();
+        if (collision.GetComponent<FreezeCamera>() != null)
+            collision.GetComponent<FreezeCamera>().Trigger();
+        if (collision.GetComponent<GreeceEnabler>() != null)
+            collision.GetComponent<GreeceEnabler>().Collided();
+        if (collision.GetComponent<Water>() != null)
+            isSwimming = true;
     }
 
     private void OnTriggerExit2D(Collider2D collision)
@@ -97,10 +150,14 @@ public class PlayerMovement : MonoBehaviour
                 range = null;
             }
         }
+        if (collision.GetComponent<Water>() != null)
+            isSwimming = false;
     }
 
     private void OnCollisionEnter2D(Collision2D collision)
     {
+        wallJumped = false;
+        touching = collision.collider;
         if (collision.gameObject.name == "ButtonMain")
         {
             collision.gameObject.GetComponentInParent<ButtonScript>().Pressed(gameObject);
@@ -109,6 +166,10 @@ public class PlayerMovement : MonoBehaviour
 
     private void OnCollisionExit2D(Collision2D collision)
     {
+        if (touching == collision.collider)
+        {
+            touching = null;
+        }
         if (collision.gameObject.name == "ButtonMain")
         {
             collision.gameObject.GetComponentInParent<ButtonScript>().Unpressed();
@@ -180,8 +241,9 @@ public class PlayerMovement : MonoBehaviour
     }
 
     /// <summary>
-    /// The scene's LevelOptions decide whether the music fades out and whether the scene restarts:
-    /// on any death, or once no character is left alive.
+    /// The scene's LevelOptions decide whether the music fades out, whether every character is put
+    /// back at its start, and whether the scene restarts: on any death, or once no character is left
+    /// alive.
     /// </summary>
     public void Die()
     {
@@ -199,6 +261,16 @@ public class PlayerMovement : MonoBehaviour
         if (!levelOptions.dontFadeOutMusicOnDeath)
         {
             FindObjectOfType<Music>().FadeOut();
+        }
+        if (levelOptions.dyingRespawnsAllCharacters)
+        {
+            foreach (GameObject character in GameManager.GetAllCharacters())
+            {
+                PlayerMovement other = character.GetComponent<PlayerMovement>();
+                character.transform.position = other.start;
+                other.dead = false;
+                other.FullHearts(false);
+            }
         }
         if (levelOptions.anyDeadRestartsScene || (levelOptions.dyingRestartsScene && GameManager.PickTarget() == null))
         {

@@ -19,6 +19,7 @@ namespace UnityEngine
         public bool isTrigger;
 
         public Rigidbody2D attachedRigidbody => GetComponentInParent<Rigidbody2D>();
+        public Bounds bounds => new Bounds(transform.position, halfSize * 2);
 
         // Half sizes of the shape around the object's position; a circle answers with its radius.
         internal virtual Vector2 halfSize => Vector2.zero;

@@ -151,7 +151,8 @@ namespace UnityEngine
 
     public struct Bounds
     {
-        Vector3 min, max;
+        public Vector3 min { get; private set; }
+        public Vector3 max { get; private set; }
 
         public Bounds(Vector3 center, Vector3 size) { min = center - size / 2; max = center + size / 2; }
 

@@ -22,8 +22,9 @@ public class CameraSceneTests
 	{
 		New();
 		GameObject rick = Character("Rick", 10, 5);
-		CameraFollow cam = CameraRig(rick);
+		CameraFollow cam = CameraRig(Character("Bob", bot: true));
 		cam.offset = new Vector3(0, 0, -10);
+		Input.Press("Follow");
 		Frames.Run(0.1f);
 		Assert.Equal(new Vector3(10, 5, -10), cam.transform.position);
 		cam.StartFollowingNonPlayerTarget(Obj("Point", null, null, -20).transform);
@@ -146,16 +147,19 @@ public class CameraSceneTests
 	public void FreezeCameraHoldsAPointFreesTheAxesAndUnfreezes()
 	{
 		New();
-		CameraFollow cam = CameraRig(Character("Rick"));
+		GameObject rick = Character("Rick");
+		CameraFollow cam = CameraRig(rick);
 		GameObject point = Obj("Point", null, null, 30);
-		FreezeCamera freeze = Obj("Freeze", g => g.AddComponent<FreezeCamera>().position = point.transform).GetComponent<FreezeCamera>();
-		freeze.Trigger();
+		GameObject freeze = Trigger("Freeze"), free = Trigger("Free");
+		freeze.AddComponent<FreezeCamera>().position = point.transform;
+		free.AddComponent<FreezeCamera>().setCameraFree = true;
+		Touch(rick, freeze);
 		Frames.Run(0.1f);
 		Near(30, cam.transform.position.x);
 		cam.lockedX = cam.lockedY = true;
-		Obj("Free", g => g.AddComponent<FreezeCamera>().setCameraFree = true).GetComponent<FreezeCamera>().Trigger();
+		Touch(rick, free);
 		Assert.False(cam.lockedX || cam.lockedY);
-		freeze.Unfreeze();
+		freeze.GetComponent<FreezeCamera>().Unfreeze();
 		Assert.True(cam.target == point.transform);
 	}
 
@@ -185,7 +189,8 @@ public class CameraSceneTests
 		Assert.Equal(2, cam.offset.y);
 		Assert.True(cam.nonPlayerTarget == special.transform);
 		Assert.True(cam.target == rick.transform);
-		bob.Player().FollowMe(true);
+		Input.Press("Follow");
+		Frames.Step();
 		Assert.True(cam.target == rick.transform);
 
 		AudioSource playing = GameObject.Find(theme).GetComponent<AudioSource>();
@@ -359,13 +364,17 @@ public class CameraSceneTests
 		GameObject poster = Obj("Poster", g => g.AddComponent<RaveMissingPoster>());
 		GameObject first = Obj("First"), second = Obj("Second"), talk = Obj("Talk");
 		second.SetActive(false);
-		GreeceEnabler greece = Obj("Greece", g => { GreeceEnabler e = g.AddComponent<GreeceEnabler>(); e.first = first; e.second = second; e.dTrigger = talk; }).GetComponent<GreeceEnabler>();
+		GameObject greece = Trigger("Greece");
+		greece.SetActive(false);
+		GreeceEnabler e = greece.AddComponent<GreeceEnabler>();
+		(e.first, e.second, e.dTrigger) = (first, second, talk);
+		greece.SetActive(true);
 		Frames.Step();
 		Assert.False(hidden.activeSelf);
 		Assert.True(poster == null);
 		Assert.True(!first.activeSelf && second.activeSelf && talk.activeSelf);
 		GameManager.events.Add("EnteredTreetops");
-		greece.Collided();
+		Touch(Character("Rick"), greece);
 		Assert.False(second.activeSelf || talk.activeSelf);
 	}
 
@@ -465,8 +474,9 @@ public class CameraSceneTests
 		GameManager.quests.Add("Find Bob");
 		TextMeshProUGUI quests = Obj("Quests", g => { g.AddComponent<TextMeshProUGUI>(); g.AddComponent<QuestUpdater>(); }).GetComponent<TextMeshProUGUI>();
 		GameObject title = Obj("Title", g => { g.AddComponent<TextMeshProUGUI>(); g.AddComponent<Animator>(); g.AddComponent<AreaTitleText>(); });
-		GameObject area = Obj("AreaTrigger", g => g.AddComponent<AreaTextTrigger>().area = "The Lab");
-		area.GetComponent<AreaTextTrigger>().Show();
+		GameObject area = Trigger("AreaTrigger");
+		area.AddComponent<AreaTextTrigger>().area = "The Lab";
+		Touch(Character("Rick"), area);
 		Frames.Step();
 		Assert.Equal("The Lab", title.GetComponent<TextMeshProUGUI>().text);
 		Assert.Equal("show", title.Anim().state);

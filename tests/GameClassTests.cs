@@ -55,9 +55,16 @@ public class GameClassTests
 		Frames.Step();
 		Assert.Equal("Lab", SceneManager.GetActiveScene().name);
 		Assert.True(rick == null);
-		Obj("Options", g => g.AddComponent<LevelOptions>().defaultMusic = "Theme");
+		Obj("Options", g => { LevelOptions o = g.AddComponent<LevelOptions>(); o.defaultMusic = "Theme"; o.dyingRespawnsAllCharacters = true; });
 		Frames.Run(0.1f);
 		Assert.True(theme.isPlaying && theme.volume > 0);
+		GameObject ern = Character("Ern", 5), mews = Character("Mews");
+		ern.transform.position = new Vector3(40, 0);
+		mews.Player().Hurt();
+		mews.Player().Hurt();
+		Assert.Equal(5, ern.transform.position.x);
+		Assert.False(mews.Player().dead);
+		Assert.Equal(2, mews.Player().hearts);
 	}
 
 	[Fact]

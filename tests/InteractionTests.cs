@@ -161,6 +161,10 @@ public class InteractionTests
 		Interact();
 		Assert.True(rick.transform.parent == ern.transform);
 		Assert.Equal(new Vector2(1.24f, -2.04f), (Vector2)rick.transform.localPosition);
+		Input.SetAxis("Horizontal", 1);
+		Frames.Run(0.1f);
+		Near(1.24f, rick.transform.localPosition.x, 0.01f);
+		Input.SetAxis("Horizontal", 0);
 		Touch(ern, GameObject.Find("GrabBob"));
 		Interact();
 		Assert.Equal("fly", qpie.Anim().state);
@@ -178,7 +182,13 @@ public class InteractionTests
 		GameManager.events.Add("Chapter 4");
 		GameObject teleporter = Interactable<Teleporter>("Teleporter", x: 20);
 		GameObject bob = Character("Bob", bot: true), ern = Character("Ern", bot: true), rick = Character("Rick");
-		bob.Player().isSwimming = true;
+		GameObject water = Trigger("Water");
+		water.AddComponent<Water>();
+		Touch(bob, water);
+		Assert.True(bob.Player().isSwimming);
+		Touch(rick, water);
+		Touch(rick, water, "OnTriggerExit2D");
+		Assert.False(rick.Player().isSwimming);
 		bob.transform.eulerAngles = new Vector3(0, 0, 90);
 		Touch(rick, teleporter);
 		Interact();
@@ -673,8 +683,9 @@ public class InteractionTests
 	{
 		New();
 		Tilemap tiles = Obj("Tiles", g => g.AddComponent<Tilemap>()).GetComponent<Tilemap>();
-		GameObject secret = Obj("Secret", g => g.AddComponent<SecretTrigger>().t = tiles);
-		secret.GetComponent<SecretTrigger>().Reveal();
+		GameObject secret = Trigger("Secret");
+		secret.AddComponent<SecretTrigger>().t = tiles;
+		Touch(Character("Rick"), secret);
 		Frames.Run(0.5f);
 		Near(0.5f, tiles.color.a, 0.05f);
 		Frames.Run(0.6f);

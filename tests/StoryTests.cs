@@ -32,7 +32,7 @@ public class StoryTests
 		};
 		AbilityStation station = Obj("Station", build).GetComponent<AbilityStation>();
 		Frames.Step();
-		station.Activate();
+		Touch(rick, station.gameObject);
 		Assert.True(station.GetComponent<SpriteRenderer>().sprite == broken && !station.light2D.enabled);
 		Assert.Contains("WallJump", GameManager.events);
 		Assert.Equal(RigidbodyType2D.Static, rick.GetComponent<Rigidbody2D>().bodyType);
@@ -141,7 +141,7 @@ public class StoryTests
 		Scream scream = Obj("ScreamCanvas", g => { g.AddComponent<TextMeshProUGUI>(); g.AddComponent<Scream>().screams = new[] { "A", "B", "C", "D", "E" }; }).GetComponent<Scream>();
 		GameObject Fruit(string id)
 		{
-			GameObject fruit = Obj("Fruit", g => { g.AddComponent<Animator>(); SecretFruit f = g.AddComponent<SecretFruit>(); f.id = id; f.startHidden = true; });
+			GameObject fruit = Obj("Fruit", g => { g.AddComponent<Animator>(); g.AddComponent<BoxCollider2D>(); SecretFruit f = g.AddComponent<SecretFruit>(); f.id = id; f.startHidden = true; });
 			fruit.SetActive(false);
 			return fruit;
 		}
@@ -157,17 +157,18 @@ public class StoryTests
 		Assert.Equal("A", scream.GetComponent<TextMeshProUGUI>().text);
 		Touch(cheese, Character("Rick"));
 		Assert.False(fruit.activeSelf);
-		Touch(cheese, Character("Mews"));
+		GameObject mews = Character("Mews");
+		Touch(cheese, mews);
 		Assert.True(fruit.activeSelf);
 		Assert.Equal("appearfrombelow", fruit.Anim().state);
+		Touch(mews, fruit);
 		Assert.Contains("Cheese", GameManager.events);
 		Frames.Run(2.1f);
 		Assert.Equal("ACTUALLY GOT CHEESE", scream.GetComponent<TextMeshProUGUI>().text);
 		Assert.True(cheese == null);
 
-		GameManager.fruits.Add("F2");
 		scream.screams[0] = "A";
-		GameObject collected = Fruit("F2");
+		GameObject collected = Fruit("F1");
 		collected.SetActive(true);
 		GameObject fruit3 = Fruit("F3"), cheese3 = Cheese(fruit3);
 		Frames.Step();
@@ -184,9 +185,10 @@ public class StoryTests
 		System.Action<GameObject> build = g => { g.AddComponent<Animator>(); g.AddComponent<BoxCollider2D>(); g.AddComponent<FlyingRing>().id = "R1"; };
 		GameObject ring = Obj("Ring1", build);
 		GameObject unsaved = Obj("Ring2", g => { g.AddComponent<Animator>(); g.AddComponent<BoxCollider2D>(); g.AddComponent<FlyingRing>(); });
+		GameObject rick = Character("Rick");
 		Frames.Step();
-		ring.GetComponent<FlyingRing>().Dissapear();
-		unsaved.GetComponent<FlyingRing>().Dissapear();
+		Touch(rick, ring);
+		Touch(rick, unsaved);
 		Frames.Step();
 		Assert.Equal(new[] { "R1" }, GameManager.rings);
 		Assert.True(ring.GetComponent<BoxCollider2D>() == null);
@@ -209,11 +211,24 @@ public class StoryTests
 		Near(-6, rick.transform.position.x, 0.25f);
 		Assert.Equal(-1, rick.transform.localScale.x);
 		Assert.False(rick.GetComponent<CharacterController2D>().FacingRight);
-		rick.Player().wallJumped = true;
-		rick.GetComponent<Rigidbody2D>().velocity = new Vector2(20, 0);
+		Rigidbody2D body = rick.GetComponent<Rigidbody2D>();
+		rick.Player().wallJumpUnlocked = true;
 		Input.SetAxis("Horizontal", 0);
+		Land(rick, Obj("Ground", g => g.AddComponent<BoxCollider2D>().size = new Vector2(40, 1), null, 0, -2));
+		Input.Press("Jump");
 		Frames.Step();
-		Assert.InRange(rick.GetComponent<Rigidbody2D>().velocity.x, 19.5f, 19.99f);
+		Assert.Equal(Vector2.zero, body.velocity);
+		GameObject wall = Obj("Wall", g => g.AddComponent<BoxCollider2D>().size = new Vector2(1, 10), null, -7);
+		Land(rick, wall);
+		Input.Press("Jump");
+		Frames.Step();
+		Assert.Equal(new Vector2(12, 20), body.velocity);
+		Assert.True(rick.GetComponent<CharacterController2D>().FacingRight);
+		Frames.Step();
+		Assert.InRange(body.velocity.x, 11.7f, 11.99f);
+		Land(rick, wall);
+		Frames.Step();
+		Assert.Equal(0, body.velocity.x);
 	}
 
 	[Fact]
@@ -484,9 +499,13 @@ public class StoryTests
 		GameObject shown = GameObject.Find("FlyKey(Clone)");
 		Frames.Step();
 		Assert.NotNull(shown);
-		ern.Player().isFlying = true;
-		Frames.Step();
+		Input.Hold("Jump", true);
+		Frames.Run(0.5f);
 		Assert.True(prompt == null);
+		Near(6, ern.transform.position.y);
+		Input.Hold("Jump", false);
+		Frames.Step();
+		Assert.False(ern.Player().isFlying);
 		Assert.Equal("disappear", shown.Anim().state);
 		Frames.Run(1.1f);
 		Assert.True(shown == null);
