@@ -117,7 +117,7 @@ public class CameraFollow : MonoBehaviour
         // resolution once the size arrives.
         if (!GameManager.singleplayer && !disableCoopZooming)
         {
-            if (levelOptions.zoomout == 0)
+            if (levelOptions == null || levelOptions.zoomout == 0)
             {
                 if (coopZoomedIn)
                 {
@@ -176,7 +176,7 @@ public class CameraFollow : MonoBehaviour
                 }
             }
 
-            if (levelOptions.zoomout == -1)
+            if (levelOptions != null && levelOptions.zoomout == -1)
             {
                 if (coopZoomedIn)
                 {
@@ -319,7 +319,7 @@ public class CameraFollow : MonoBehaviour
 
     /// <summary>
     /// Needs at least one entry in targets. The thresholds apply to extents, which are half-sizes:
-    /// zoomout 0 zooms out past a 60-unit-wide or 40-unit-tall spread. A value exactly on a
+    /// zoomout 0, as a scene without LevelOptions, zooms out past a 60-unit-wide or 40-unit-tall spread. A value exactly on a
     /// threshold changes nothing.
     /// </summary>
     private Vector3 GetCenterPoint()
@@ -330,7 +330,7 @@ public class CameraFollow : MonoBehaviour
             bounds.Encapsulate(targets[i].position);
         }
 
-        if(levelOptions.zoomout == 0)
+        if(levelOptions == null || levelOptions.zoomout == 0)
         {
             if (bounds.extents.x > 30f || bounds.extents.y > 20f)
             {
@@ -349,7 +349,7 @@ public class CameraFollow : MonoBehaviour
             }
         }
 
-        if (levelOptions.zoomout == -1)
+        if (levelOptions != null && levelOptions.zoomout == -1)
         {
             if (bounds.extents.x > 25f)
             {

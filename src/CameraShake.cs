@@ -17,14 +17,13 @@ public class CameraShake : MonoBehaviour
     }
 
     /// <summary>
-    /// StartCoroutine runs ShakeCo up to its first yield before the reset below, so the first
-    /// frame's offset is overwritten with zero. Overlapping shakes each zero the offset when they
-    /// end.
+    /// The offset is reset before StartCoroutine runs ShakeCo up to its first yield, so the first
+    /// frame's offset stays. Overlapping shakes each zero the offset when they end.
     /// </summary>
     public void Shake(float duration, float magnitude)
     {
-        StartCoroutine(ShakeCo(duration, magnitude));
         transform.localPosition = new Vector2(0,0);
+        StartCoroutine(ShakeCo(duration, magnitude));
     }
 
     public void ShakeDefault()

@@ -17,7 +17,7 @@ public class CollectibleAnimal : MonoBehaviour
    
     public void SpawnGlitter()
     {
-        // CollectCo stops this glitter later, so collection expects SpawnGlitter to have run.
+        // CollectCo stops this glitter later, if it was spawned.
         previousGlitter = Instantiate(glitterPrefab, transform.position, new Quaternion());
     }
 
@@ -64,8 +64,9 @@ public class CollectibleAnimal : MonoBehaviour
 
     IEnumerator CollectCo(GameObject player)
     {
-        // This throws if no glitter was spawned, for example when glitterPrefab is unset.
-        previousGlitter.GetComponent<ParticleSystem>().Stop();
+        // No glitter was spawned if glitterPrefab is unset or the mission started after Start.
+        if (previousGlitter != null)
+            previousGlitter.GetComponent<ParticleSystem>().Stop();
 
         // The collider is removed first, so a second trigger overlap cannot start another
         // collection.

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
@@ -44,8 +45,8 @@ public class Elevator : MonoBehaviour
                     transform.Translate(Vector2.up * 10 * Time.deltaTime);
 
                     // ToArray gives a copy, so destroyed riders can be removed from the list
-                    // during the loop.
-                    foreach (GameObject obj in objects.ToArray())
+                    // during the loop. Distinct moves a rider listed for two colliders once.
+                    foreach (GameObject obj in objects.Distinct().ToArray())
                     {
                         if (obj == null)
                         {
@@ -61,7 +62,7 @@ public class Elevator : MonoBehaviour
                 if(transform.position.y > bottom)
                 {
                     transform.Translate(Vector2.down * 10 * Time.deltaTime);
-                    foreach( GameObject obj in objects.ToArray())
+                    foreach( GameObject obj in objects.Distinct().ToArray())
                     {
                         if (obj == null)
                         {
@@ -102,10 +103,9 @@ public class Elevator : MonoBehaviour
         {
             if (collision.gameObject.GetComponent<Rigidbody2D>().bodyType != RigidbodyType2D.Static)
             {
-                // A body with two colliders enters twice but leaves once per collider, so its
-                // entries can differ.
+                // A body is listed once per collider inside, and keeps its link until the last leaves.
                 objects.Remove(collision.gameObject);
-                if(collision.gameObject.GetComponent<PlayerMovement>() != null)
+                if(collision.gameObject.GetComponent<PlayerMovement>() != null && !objects.Contains(collision.gameObject))
                 {
                     collision.gameObject.GetComponent<PlayerMovement>().elevator = null;
                 }

@@ -50,7 +50,7 @@ public class MetalClaw : MonoBehaviour
             }
 
             // A claw more than 160 units from its target removes itself.
-            if (Vector2.Distance(target.transform.position, transform.position) > 160)
+            if (target != null && Vector2.Distance(target.transform.position, transform.position) > 160)
             {
                 Destroy(gameObject);
             }
@@ -77,12 +77,12 @@ public class MetalClaw : MonoBehaviour
 
                 if (target.GetComponent<PlayerMovement>().dead)
                 {
-                    // If no living target is left the claw starts returning, yet this frame still
-                    // aims at target, which is now null.
+                    // If no living target is left the claw starts returning at once.
                     target = GameManager.PickTarget();
                     if(target == null)
                     {
                         returning = true;
+                        return;
                     }
                 }
 
@@ -193,13 +193,18 @@ public class MetalClaw : MonoBehaviour
     public void Release()
     {
         GetComponentInChildren<SpriteRenderer>().sortingLayerName = "Props 2";
-        print("released" + target.gameObject.name);
-        target.transform.parent = null;
-        target.transform.rotation = Quaternion.identity;
-        animator.Play("idle");
-        target.GetComponent<SpriteRenderer>().sortingLayerName = "Player";
-        target.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
-        target.GetComponent<PlayerMovement>().clawCaptured = false;
+        // A claw that returned because no living target was left caught no one, so it has no
+        // target to release and never closed.
+        if (target != null)
+        {
+            print("released" + target.gameObject.name);
+            target.transform.parent = null;
+            target.transform.rotation = Quaternion.identity;
+            animator.Play("idle");
+            target.GetComponent<SpriteRenderer>().sortingLayerName = "Player";
+            target.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
+            target.GetComponent<PlayerMovement>().clawCaptured = false;
+        }
         returning = false;
         on = false;
 

@@ -35,12 +35,13 @@ public class CameraSceneTests
 		Assert.Equal(new Vector2(3, 4), (Vector2)cam.transform.position);
 	}
 
-	[Fact]
-	public void CoopCameraCentresOnThePlayersAndZoomsOutWhenTheySpread()
+	[Theory, InlineData(true), InlineData(false)]
+	public void CoopCameraCentresOnThePlayersAndZoomsOutWhenTheySpread(bool withOptions)
 	{
 		New();
 		GameManager.singleplayer = false;
-		Options();
+		if (withOptions)
+			Options();
 		Character("Rick");
 		Character("Bob", 100);
 		Character("Ern", -300, 0, true);

@@ -614,10 +614,13 @@ public class InteractionTests
 		GameObject rick = Character("Rick");
 		Frames.Step();
 		Touch(lift.gameObject, rick);
+		Touch(lift.gameObject, rick);
 		Input.SetAxis("Vertical", 1);
 		Frames.Run(0.3f);
 		Near(2.8f, lift.transform.position.y);
 		Near(lift.transform.position.y, rick.transform.position.y, 0.01f);
+		Touch(lift.gameObject, rick, "OnTriggerExit2D");
+		Assert.Equal(lift, rick.Player().elevator);
 		Frames.Run(1f);
 		Near(5, lift.transform.position.y, 0.2f);
 		lift.locked = true;
@@ -723,5 +726,11 @@ public class InteractionTests
 		Assert.True(rick.transform.parent == null);
 		Assert.False(rick.Player().clawCaptured);
 		Assert.Equal(RigidbodyType2D.Dynamic, rick.GetComponent<Rigidbody2D>().bodyType);
+
+		MetalClaw c = claw.GetComponent<MetalClaw>();
+		c.target = rick;
+		c.on = true;
+		Frames.Run(0.5f);
+		Assert.False(c.on);
 	}
 }

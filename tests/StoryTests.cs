@@ -132,6 +132,10 @@ public class StoryTests
 		GameObject again = Obj("Animal", g => g.AddComponent<CollectibleAnimal>().id = 7);
 		Frames.Step();
 		Assert.False(again.activeSelf);
+
+		GameObject plain = Obj("Animal", g => { g.AddComponent<SpriteRenderer>(); g.AddComponent<CircleCollider2D>(); g.AddComponent<CollectibleAnimal>().id = 8; });
+		Touch(plain, rick);
+		Assert.Contains(8, GameManager.collectedAnimals);
 	}
 
 	[Fact]
