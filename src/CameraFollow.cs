@@ -319,8 +319,8 @@ public class CameraFollow : MonoBehaviour
 
     /// <summary>
     /// Needs at least one entry in targets. The thresholds apply to extents, which are half-sizes:
-    /// zoomout 0, as a scene without LevelOptions, zooms out past a 60-unit-wide or 40-unit-tall spread. A value exactly on a
-    /// threshold changes nothing.
+    /// zoomout 0, as a scene without LevelOptions, zooms out past a 60-unit-wide or 40-unit-tall
+    /// spread. A value exactly on a threshold changes nothing.
     /// </summary>
     private Vector3 GetCenterPoint()
     {

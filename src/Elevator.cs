@@ -103,7 +103,8 @@ public class Elevator : MonoBehaviour
         {
             if (collision.gameObject.GetComponent<Rigidbody2D>().bodyType != RigidbodyType2D.Static)
             {
-                // A body is listed once per collider inside, and keeps its link until the last leaves.
+                // A body is listed once per collider inside, and keeps its link until the last
+                // leaves.
                 objects.Remove(collision.gameObject);
                 if(collision.gameObject.GetComponent<PlayerMovement>() != null && !objects.Contains(collision.gameObject))
                 {
