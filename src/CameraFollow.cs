@@ -287,30 +287,28 @@ public class CameraFollow : MonoBehaviour
         {
             // smoothSpeed is the share of the gap closed per physics step; 0.1 closes 10% each
             // FixedUpdate. z always eases, even when both axes are locked.
-            Vector3 ye = Vector3.Lerp(transform.position, prevPosition, smoothSpeed);
-
-            transform.position = ye;
+            transform.position = Vector3.Lerp(transform.position, prevPosition, smoothSpeed);
         }
 
         if (lockedX && !lockedY)
         {
-            Vector3 ye = Vector3.Lerp(transform.position, prevPosition, smoothSpeed);
+            Vector3 eased = Vector3.Lerp(transform.position, prevPosition, smoothSpeed);
 
-            transform.position = new Vector3 (transform.position.x, ye.y, ye.z);
+            transform.position = new Vector3 (transform.position.x, eased.y, eased.z);
         }
 
         if (!lockedX && lockedY)
         {
-            Vector3 ye = Vector3.Lerp(transform.position, prevPosition, smoothSpeed);
+            Vector3 eased = Vector3.Lerp(transform.position, prevPosition, smoothSpeed);
 
-            transform.position = new Vector3(ye.x, transform.position.y, ye.z);
+            transform.position = new Vector3(eased.x, transform.position.y, eased.z);
         }
 
         if (lockedX && lockedY)
         {
-            Vector3 ye = Vector3.Lerp(transform.position, prevPosition, smoothSpeed);
+            Vector3 eased = Vector3.Lerp(transform.position, prevPosition, smoothSpeed);
             
-            transform.position = new Vector3 (transform.position.x, transform.position.y, ye.z);
+            transform.position = new Vector3 (transform.position.x, transform.position.y, eased.z);
         }
 
         prevPosition = desiredPosition;

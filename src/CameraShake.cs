@@ -38,8 +38,6 @@ public class CameraShake : MonoBehaviour
 
     IEnumerator ShakeCo(float duration, float magnitude)
     {
-        Vector3 originalPos = transform.localPosition;
-
         float elapsed = 0.0f;
 
         while (elapsed < duration)
@@ -49,7 +47,7 @@ public class CameraShake : MonoBehaviour
 
             // The offset is local, on top of the parent's follow movement. Assigning a Vector2
             // also sets z to 0.
-            transform.localPosition = (Vector2)new Vector2(x, y);
+            transform.localPosition = new Vector2(x, y);
 
 
             elapsed += Time.deltaTime;
