@@ -42,16 +42,16 @@ public class CollectibleAnimal : MonoBehaviour
         { 
             if(GameManager.events.Contains("RescueMissionStarted"))
             {                         
-                bool overridet = false;
+                bool overridden = false;
 
                 // If a test tube is linked, the animal stays uncollectable until that tube is
                 // destroyed.
                 if (testTube != null && testTube.destroyed == false)
                 {
-                    overridet = true;
+                    overridden = true;
                 }
 
-                if (!overridet)
+                if (!overridden)
                     Collect(collision.gameObject);           
             }
         }        

@@ -92,17 +92,17 @@ public class JimmyChase : MonoBehaviour
 
     IEnumerator HandAttack()
     {
-        // Integer Random.Range excludes the upper bound, so rr is 1 or 2 and picks the low or high
+        // Integer Random.Range excludes the upper bound, so lane is 1 or 2 and picks the low or high
         // lane.
-        int rr = Random.Range(1, 3);
+        int lane = Random.Range(1, 3);
 
         float posY = 0;
 
-        if(rr == 1)
+        if(lane == 1)
         {
             posY = -17.5f;
         }
-        if(rr == 2)
+        if(lane == 2)
         {
             posY = 11.75f;
         }

@@ -73,8 +73,8 @@ public class SetNight : MonoBehaviour
         yield return new WaitForSeconds(0.7f);
         ern.GetComponent<Animator>().Play("idle");
         yield return new WaitForSeconds(1.5f);
-        SentConv lulu1 = Lang.GetConv("Cage4");
-        FindObjectOfType<GlobalDialogueManager>().StartDialogue(lulu1, GameObject.Find("Bob"));
+        SentConv conv = Lang.GetConv("Cage4");
+        FindObjectOfType<GlobalDialogueManager>().StartDialogue(conv, GameObject.Find("Bob"));
         GameObject.Find("Water Glass").GetComponent<Animator>().Play("water glass_up");
         yield return new WaitForSeconds(0.5f);
 
