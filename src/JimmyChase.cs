@@ -92,7 +92,7 @@ public class JimmyChase : MonoBehaviour
 
     IEnumerator HandAttack()
     {
-        // Integer Random.Range excludes the upper bound, so lane is 1 or 2 and picks the low or high
+        // Integer Random.Range excludes the upper bound, so lane is 1 or 2: the low or the high
         // lane.
         int lane = Random.Range(1, 3);
 
